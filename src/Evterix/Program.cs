@@ -337,7 +337,7 @@ namespace Evterix
 
                 int total_count = 0;
 
-                for (int i = 0; i < words.Length - 1; i++)
+                for (int i = 0; i < words.Length; i++)
                 {
                     string currentWord = words[i].ToUpper();
 
