@@ -345,7 +345,7 @@ namespace Evterix
                     foreach (var wordEntry in dictionary)
                     {
                         Console.WriteLine(currentWord + " "+wordEntry.Word.ToUpper());
-                        if (wordEntry.Word.ToUpper().Contains(currentWord.Substring(0, currentWord.Length - 1)))
+                        if (wordEntry.Word.ToUpper() == currentWord || wordEntry.Word.ToUpper() == currentWord.Substring(0, currentWord.Length - 1))
                         {
 
                             wordEntry.Count++;

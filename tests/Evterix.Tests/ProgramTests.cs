@@ -88,9 +88,9 @@ namespace Evterix.Tests
         }
 
         [Fact]
-        public void Mode6CountsLastWordWithShippedDictionary()
+        public void Mode6CountsWholeWordsAndLastWordWithShippedDictionary()
         {
-            RunOn("Cat sees dog", "6", AppContext.BaseDirectory);
+            RunOn("A cat sat on a dog", "6", AppContext.BaseDirectory);
             Assert.Equal(10, Csv().Length);
             Assert.Equal(new[] { "1;cat;0.5;", "2;dog;0.5;", "3;house;0;" }, Csv().Take(3));
         }
