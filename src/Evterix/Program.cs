@@ -157,9 +157,9 @@ namespace Evterix
                 int total_len = 0;
 
                 int[,] chars = new int[256, 256];
-                for (int i = 0; i <= 255; ++i)
+                for (int i = CHAR_MIN; i <= CHAR_MAX; ++i)
                 {
-                   for (int j = 0; j <= 255; ++j)
+                   for (int j = CHAR_MIN; j <= CHAR_MAX; ++j)
                    {
                         chars[i, j] = 0;
                    }
@@ -180,10 +180,10 @@ namespace Evterix
                         total_len += line.Length;
                        
            
-                        for (int i = 0; i <= 255; ++i)
+                        for (int i = CHAR_MIN; i <= CHAR_MAX; ++i)
                         {
                             
-                            for (int j = 0; j <= 255; ++j)
+                            for (int j = CHAR_MIN; j <= CHAR_MAX; ++j)
                             {
                                 
                                 char c1 = (char)i;
@@ -198,9 +198,9 @@ namespace Evterix
                     }
                 }
 
-                for (int i = 0; i <= 255; ++i)
+                for (int i = CHAR_MIN; i <= CHAR_MAX; ++i)
                 {
-                    for (int j = 0; j <= 255; ++j)
+                    for (int j = CHAR_MIN; j <= CHAR_MAX; ++j)
                     {
                         chars_pres[i, j] = 0;
 
