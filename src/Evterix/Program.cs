@@ -34,14 +34,14 @@ namespace Evterix
 
                 var wordCounts = words.GroupBy(word => word).ToDictionary(group => group.Key, group => group.Count());
 
-                var xElement = new XDocument(
+                var xDocument = new XDocument(
                     new XElement("WordCounts",
                         wordCounts.Select(pair =>
                             new XElement("Word",
                                 new XAttribute("Value", pair.Key),
                                 new XAttribute("Count", pair.Value)))));
 
-                xElement.Save(outputFilePath);
+                xDocument.Save(outputFilePath);
 
                 Console.WriteLine("Word counts saved to the XML.");
 
