@@ -16,9 +16,9 @@ namespace Evterix
             Console.WriteLine("Utility which counts number of words in text files. Format args ... 1. arg. input file name. Output output.csv output.xml");
             Console.WriteLine("2. arg. : 1 - work with 1 word, 2 - work with 2 words, 3 - chars count, 4 - XxX char count, , 5 - expresive char count, 6 - count according vocabulary");
             Console.WriteLine("-------------------------------------------------------------------------------------------------------------------------");
-            string pom = args[0];
+            string inputFilePath = args[0];
 
-           string vystup = pom.Substring(0,pom.Length-4);
+           string vystup = inputFilePath.Substring(0,inputFilePath.Length-4);
 
             if (args[1] == "1")
             {
@@ -30,7 +30,7 @@ namespace Evterix
                 string outputFilePath = vystup+"_output.xml";
                 string outputFilePath2 = vystup + "_output.csv"; 
                 
-                string[] words = File.ReadAllText(pom).ToLower().Split(new[] { ' ', ',', '.', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] words = File.ReadAllText(inputFilePath).ToLower().Split(new[] { ' ', ',', '.', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
                 var wordCounts = words.GroupBy(word => word).ToDictionary(group => group.Key, group => group.Count());
 
@@ -62,7 +62,7 @@ namespace Evterix
 
             if (args[1] == "2")
             {
-                string[] words = File.ReadAllText(pom).ToLower().Split(new[] { ' ', ',', '.', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] words = File.ReadAllText(inputFilePath).ToLower().Split(new[] { ' ', ',', '.', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
                 string outputFilePath = vystup + "_output.xml";
                 string outputFilePath2 = vystup + "_output.csv";
@@ -108,7 +108,7 @@ namespace Evterix
 
                 double[] chars_pres = new double[256];
 
-                using (StreamReader reader = new StreamReader(pom))
+                using (StreamReader reader = new StreamReader(inputFilePath))
                 {
                     while (!reader.EndOfStream)
 
@@ -171,7 +171,7 @@ namespace Evterix
                 double[,] chars_pres = new double[256,256];
 
 
-                using (StreamReader reader = new StreamReader(pom))
+                using (StreamReader reader = new StreamReader(inputFilePath))
                 {
                     while (!reader.EndOfStream)
 
@@ -238,7 +238,7 @@ namespace Evterix
 
                 double[] chars_pres = new double[256];
 
-                using (StreamReader reader = new StreamReader(pom))
+                using (StreamReader reader = new StreamReader(inputFilePath))
                 {
                     while (!reader.EndOfStream)
 
@@ -330,7 +330,7 @@ namespace Evterix
                     }
                 }
 
-                string[] words = File.ReadAllText(pom).ToLower().Split(new[] { ' ', ',', '.', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] words = File.ReadAllText(inputFilePath).ToLower().Split(new[] { ' ', ',', '.', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
                 string outputFilePath = vystup + "_output.xml";
                 string outputFilePath2 = vystup + "_output.csv";
@@ -412,13 +412,13 @@ namespace Evterix
             {
                 for (int i = CHAR_MIN; i <= CHAR_MAX; ++i)
                 {
-                    string pom = "";
+                    string line = "";
                     for (int j = CHAR_MIN; j <= CHAR_MAX; ++j)
                     {
                      
-                        pom += charPresence[i,j].ToString() + ";";
+                        line += charPresence[i,j].ToString() + ";";
                     }
-                    writer.WriteLine(pom+";");
+                    writer.WriteLine(line+";");
                 }
             }
         }
